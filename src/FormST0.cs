@@ -758,6 +758,7 @@ namespace WindowsFormsST0
                 }
                 else if (popupconf.decisor == 2)// salvar log
                 {
+                    popupconf.decisor = 10;
                     salvar_log();
                     this.buttonEnviarDado.Enabled = true;
                     this.textBoxSendMessage.Enabled = true;

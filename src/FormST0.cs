@@ -209,6 +209,27 @@ namespace WindowsFormsST0
             }
         }
 
+        private void Thread_LerSerial(object sender)
+        {
+            SerialPort serialPort = (SerialPort)sender;
+            try
+            {
+                while (serialPort.IsOpen)
+                {
+                    if (serialPort.BytesToRead > 0)
+                    {
+                        this.DataReceivedHandler(serialPort, null);
+                    }
+
+                    Thread.Sleep(5);
+                }
+            }
+            catch (Exception)
+            {
+                // The port was closed between the check and the read; the thread just ends.
+            }
+        }
+
         public void RegexHandleData(ref List<byte> data)
         {
             // The received bytes are matched as an uppercase hex string, two characters per byte,
@@ -1066,6 +1087,14 @@ namespace WindowsFormsST0
                             this.serialPort.StopBits = StopBits.One;
                             this.serialPort.DataReceived += new SerialDataReceivedEventHandler(DataReceivedHandler);
                             this.serialPort.Open();
+                            // Mono never raises DataReceived, so there a thread polls the port
+                            // and hands what arrives to DataReceivedHandler until it is closed.
+                            if (Type.GetType("Mono.Runtime") != null)
+                            {
+                                Thread _thread = new Thread(new ParameterizedThreadStart(Thread_LerSerial));
+                                _thread.IsBackground = true;
+                                _thread.Start(this.serialPort);
+                            }
 
                             var comandos2 = new Commands();
                             comandos2 = new Commands();

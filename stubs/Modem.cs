@@ -68,9 +68,10 @@ namespace ModemStandIn
                     Escrever(resposta, "READY");
                     resposta = "";
                     byte[] dados = LerBytes(tamanho + 2);
-                    int soma = dados.Take(tamanho).Sum(b => (int)b);
+                    byte[] texto = dados.Take(tamanho).ToArray();
+                    int soma = texto.Sum(b => (int)b);
                     bool confere = dados[tamanho] == (byte)(soma >> 8) && dados[tamanho + 1] == (byte)soma;
-                    mensagem = confere ? dados.Take(tamanho).ToArray() : null;
+                    mensagem = confere ? texto : null;
                     linhas = new[] { confere ? "0" : "2", "OK" };
                 }
                 else if (comando.StartsWith("AT+SBDWB="))

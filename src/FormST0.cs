@@ -260,10 +260,15 @@ namespace WindowsFormsST0
             for (int i = 0; i < match.Count; i++)
             {
                 byte[] buffer = StringToByteArray(match[i].Value);
-                // The shared buffer is emptied only when a command reply matched; bytes that match
+                // The shared buffer is emptied only when a reply matched; bytes that match
                 // nothing stay and are joined with the next read.
                 data.Clear();
-                this.parser(buffer);
+                // A signal report alone also matches here; it went to parser2 above and answers no
+                // command, so it must not end a sender's wait.
+                if (!Regex.IsMatch(match[i].Value, @"^0D0A2B434945563A302C..0D0A$"))
+                {
+                    this.parser(buffer);
+                }
             }
         }
 

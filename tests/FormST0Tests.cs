@@ -107,10 +107,12 @@ namespace WindowsFormsST0.Tests
         }
 
         [Test]
-        public void RelatorioCIEVVaiParaCaixaDeEventos()
+        public void RelatorioCIEVVaiParaCaixaDeEventosSemEncerrarEspera()
         {
             RichTextBox evento = this.Achar<RichTextBox>("richTextBoxEvento");
-            this.Receber("\r\nOK\r\n\r\n+CIEV:0,3\r\n");
+            FormST0.manualReset[1].Reset();
+            this.Receber("\r\n+CIEV:0,3\r\n");
+            Assert.IsFalse(FormST0.manualReset[1].WaitOne(0));
             for (int i = 0; i < 50 && evento.Text == ""; i++)
             {
                 Application.DoEvents();

@@ -634,6 +634,8 @@ namespace WindowsFormsST0
                         break;
                     }
                 }
+                // Cleared also when no reply came, so a later reply is not read as the IMEI.
+                this.flag_reqIMEI = false;
                 Application.DoEvents();
                 this.Invoke(new Delegate_MsgLOG(MsgLOG), new object[] { msg, "REPORT", "TX" });
                 msg = "";
@@ -921,6 +923,8 @@ namespace WindowsFormsST0
                     break;
                 }
             }
+            // Cleared also when no reply came, so a later reply is not read as the IMEI.
+            this.flag_reqIMEI = false;
             Application.DoEvents();
             msg = "";
             Thread.Sleep(50);
@@ -1245,6 +1249,8 @@ namespace WindowsFormsST0
                     break;
                 }
             }
+            // Cleared also when no reply came, so a later reply is not read as the IMEI.
+            this.flag_reqIMEI = false;
             Application.DoEvents();
             msg = "";
 

@@ -171,6 +171,25 @@ namespace WindowsFormsST0.Tests
         }
 
         [Test]
+        public void SalvarLOGSemRespostaAoIMEINaoTomaARespostaSeguintePorIMEI()
+        {
+            // While the modem reads the 10 data and 2 checksum bytes of an SBDWB it answers nothing,
+            // so the IMEI request (8 bytes) that Salvar LOG sends first times out.
+            FormST0.manualReset[1].Reset();
+            this.EscreverNoModem("AT+SBDWB=10\r");
+            Assert.IsTrue(FormST0.manualReset[1].WaitOne(2000));
+            this.Responder(this.Clicar("Cancel"), this.Clicar("OK"));
+            this.form.buttonSalvarLOG.PerformClick();
+
+            // The last 4 bytes draw the short reply of a wrong checksum.
+            FormST0.manualReset[1].Reset();
+            this.EscreverNoModem("abcd");
+            Assert.IsTrue(FormST0.manualReset[1].WaitOne(2000));
+            Assert.IsFalse(this.form.flag_reqIMEI);
+            CollectionAssert.IsEmpty(this.respostas);
+        }
+
+        [Test]
         public void ApagarLOGSoComConfirmacao()
         {
             this.form.MsgLOG("linha do log", "REPORT", "TX");
@@ -188,6 +207,15 @@ namespace WindowsFormsST0.Tests
             foreach (var passo in passos)
             {
                 this.respostas.Enqueue(passo);
+            }
+        }
+
+        private void EscreverNoModem(string texto)
+        {
+            using (var modem = new FileStream(Porta, FileMode.Open, FileAccess.Write))
+            {
+                byte[] dados = Encoding.ASCII.GetBytes(texto);
+                modem.Write(dados, 0, dados.Length);
             }
         }
 

@@ -618,7 +618,6 @@ namespace WindowsFormsST0
             this.buttonEnviarDado.Enabled = false;
             if (serialPort.IsOpen)
             {
-                comandos = new Commands();
                 // The setup starts with an IMEI request so that parser fills num_IMEI before the
                 // later steps.
                 this.flag_reqIMEI = true;
@@ -911,7 +910,6 @@ namespace WindowsFormsST0
         public void enviar_msg_teste()
         {
             var comandos2 = new Commands();
-            comandos2 = new Commands();
             this.flag_reqIMEI = true;
             byte[] MensagemAT = Format_Message(comandos2.requisitar_IMEI);
             manualReset[1].Reset();
@@ -1106,7 +1104,6 @@ namespace WindowsFormsST0
                             }
 
                             var comandos2 = new Commands();
-                            comandos2 = new Commands();
                             // Connecting is confirmed by an IMEI request; parser sets
                             // start_comunication when any reply comes back.
                             this.flag_reqIMEIopencom = true;
@@ -1237,7 +1234,6 @@ namespace WindowsFormsST0
         public void salvar_log()
         {
             var comandos2 = new Commands();
-            comandos2 = new Commands();
             this.flag_reqIMEI = true;
             byte[] MensagemAT = Format_Message(comandos2.requisitar_IMEI);
             manualReset[1].Reset(); 

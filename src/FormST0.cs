@@ -115,7 +115,7 @@ namespace WindowsFormsST0
             string[] ports = SerialPort.GetPortNames();
             comboBox.Items.Clear();
 
-            foreach (string s in SerialPort.GetPortNames())
+            foreach (string s in ports)
             {
                 if (comboBox.FindString(s) == -1)
                 {
@@ -593,8 +593,7 @@ namespace WindowsFormsST0
         /// </summary>
         private void DefinirTexto(string texto)
         {
-            Color cor = new Color();
-            cor = Color.Coral;
+            Color cor = Color.Coral;
 
             int startIndex = richTextBoxEvento.Text.Length;
             string timeAnterior = string.Format("[{0}:{1}:{2}]", DateTime.Now.ToString("HH"), DateTime.Now.ToString("mm"), DateTime.Now.ToString("ss"));
@@ -824,9 +823,8 @@ namespace WindowsFormsST0
                 msg = "";
                 Thread.Sleep(50);
 
-                var MensagemAT2 = new byte[Encoding.ASCII.GetByteCount(teste_msg)];
+                var MensagemAT2 = Encoding.ASCII.GetBytes(teste_msg);
                 Console.WriteLine("tamanhom da stringolas{0}", MensagemAT2.Length);
-                MensagemAT2 = Encoding.ASCII.GetBytes(teste_msg);
                 // The 900-byte buffer leaves room for the 800-character limit of the text box plus
                 // the checksum; it is then cut to text length + 2.
                 comandos2.nono = new byte[900];
@@ -948,8 +946,7 @@ namespace WindowsFormsST0
             msg = "";
             Thread.Sleep(50);
 
-            var MensagemAT2 = new byte[Encoding.ASCII.GetByteCount("teste")];
-            MensagemAT2 = Encoding.ASCII.GetBytes("teste");
+            var MensagemAT2 = Encoding.ASCII.GetBytes("teste");
             comandos2.nono = new byte[20];
             Array.Copy(MensagemAT2, comandos2.nono, MensagemAT2.Length);
             // These two bytes are the precomputed checksum of "teste", high byte first: the byte
@@ -1043,7 +1040,7 @@ namespace WindowsFormsST0
         /// </summary>
         public void MsgLOG(string msg, string type, string direction)
         {
-            Color cor = new Color();
+            Color cor;
 
             int tam_ant_log = richTextBoxLOG.Text.Length;
             // Only HH:mm:ss is shown; argument 0 is unused by the format.

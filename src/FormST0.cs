@@ -203,9 +203,9 @@ namespace WindowsFormsST0
                 RegexHandleData(ref receivedDataList);
 
             }
-            catch (Exception engine)
+            catch (Exception ex)
             {
-                MessageBox.Show(engine.Message);
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -576,8 +576,8 @@ namespace WindowsFormsST0
             Thread.Sleep(200);
             if(richTextBoxEvento.InvokeRequired)
             {
-                SetTextCallback endValid = new SetTextCallback(DefinirTexto);
-                this.Invoke(endValid, new object[] { msg1 });
+                SetTextCallback callback = new SetTextCallback(DefinirTexto);
+                this.Invoke(callback, new object[] { msg1 });
             }
             else
             {

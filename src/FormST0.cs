@@ -441,11 +441,11 @@ namespace WindowsFormsST0
                         {
                             // The status digit at offset 10 decides success; 0, 1 and 2 count as
                             // sent, any other value is reported as a weak-signal failure.
-                            byte sdbix = data[i + 10];
+                            byte status_envio = data[i + 10];
                             // numserie_msg is set to "NULL" first and only replaced when a
                             // sequence number is found.
                             numserie_msg = "NULL";
-                            if ((sdbix == 0x30) || (sdbix == 0x31) || (sdbix == 0x32))
+                            if ((status_envio == 0x30) || (status_envio == 0x31) || (status_envio == 0x32))
                             {
                                 msg = msg + "Mensagem Transmitida com Sucesso! " + "\n";
                                 // The sequence number has one, two or three digits; the position
@@ -453,64 +453,64 @@ namespace WindowsFormsST0
                                 // that comma moves along with it.
                                 if (data[i + 14] == 0x2C)
                                 {
-                                    byte[] sdbi = new byte[1];
-                                    sdbi[0] = data[i + 13];
-                                    byte sdbix2 = data[i + 16];
-                                    msg = msg + "Número de Sequência da Mensagem: " + asciiEncoding.GetString(sdbi) + "\n";
-                                    numserie_msg = asciiEncoding.GetString(sdbi);
-                                    if (sdbix2 == 0x30)
+                                    byte[] num_sequencia = new byte[1];
+                                    num_sequencia[0] = data[i + 13];
+                                    byte status_recebimento = data[i + 16];
+                                    msg = msg + "Número de Sequência da Mensagem: " + asciiEncoding.GetString(num_sequencia) + "\n";
+                                    numserie_msg = asciiEncoding.GetString(num_sequencia);
+                                    if (status_recebimento == 0x30)
                                     {
                                         msg = msg + "Nenhuma Mensagem SBD Para Receber do GSS " + "\n";
                                     }
-                                    else if (sdbix2 == 0x31)
+                                    else if (status_recebimento == 0x31)
                                     {
                                         msg = msg + "Mensagem SBD Recebida com Sucesso do GSS " + "\n";
                                     }
-                                    else if (sdbix2 == 0x32)
+                                    else if (status_recebimento == 0x32)
                                     {
                                         msg = msg + "Ocorreu um Erro " + "\n";
                                     }
                                 }
                                 else if (data[i + 15] == 0x2C)
                                 {
-                                    byte[] sdbi = new byte[2];
-                                    sdbi[0] = data[i + 13];
-                                    sdbi[1] = data[i + 14];
-                                    byte sdbix2 = data[i + 17];
-                                    numserie_msg = asciiEncoding.GetString(sdbi);
-                                    msg = msg + "Número de Sequência da Mensagem: " + asciiEncoding.GetString(sdbi) + "\n";
-                                    if (sdbix2 == 0x30)
+                                    byte[] num_sequencia = new byte[2];
+                                    num_sequencia[0] = data[i + 13];
+                                    num_sequencia[1] = data[i + 14];
+                                    byte status_recebimento = data[i + 17];
+                                    numserie_msg = asciiEncoding.GetString(num_sequencia);
+                                    msg = msg + "Número de Sequência da Mensagem: " + asciiEncoding.GetString(num_sequencia) + "\n";
+                                    if (status_recebimento == 0x30)
                                     {
                                         msg = msg + "Nenhuma Mensagem SBD Para Receber do GSS " + "\n";
 
                                     }
-                                    else if (sdbix2 == 0x31)
+                                    else if (status_recebimento == 0x31)
                                     {
                                         msg = msg + "Mensagem SBD Recebida com Sucesso do GSS " + "\n";
                                     }
-                                    else if (sdbix2 == 0x32)
+                                    else if (status_recebimento == 0x32)
                                     {
                                         msg = msg + "Ocorreu um Erro " + "\n";
                                     }
                                 }
                                 else if (data[i + 16] == 0x2C)
                                 {
-                                    byte[] sdbi = new byte[3];
-                                    sdbi[0] = data[i + 13];
-                                    sdbi[1] = data[i + 14];
-                                    sdbi[2] = data[i + 15];
-                                    byte sdbix2 = data[i + 18];
-                                    numserie_msg = asciiEncoding.GetString(sdbi);
-                                    msg = msg + "Número de Sequência da Mensagem: " + asciiEncoding.GetString(sdbi) + "\n";
-                                    if (sdbix2 == 0x30)
+                                    byte[] num_sequencia = new byte[3];
+                                    num_sequencia[0] = data[i + 13];
+                                    num_sequencia[1] = data[i + 14];
+                                    num_sequencia[2] = data[i + 15];
+                                    byte status_recebimento = data[i + 18];
+                                    numserie_msg = asciiEncoding.GetString(num_sequencia);
+                                    msg = msg + "Número de Sequência da Mensagem: " + asciiEncoding.GetString(num_sequencia) + "\n";
+                                    if (status_recebimento == 0x30)
                                     {
                                         msg = msg + "Nenhuma Mensagem SBD para Receber do GSS " + "\n";
                                     }
-                                    else if (sdbix2 == 0x31)
+                                    else if (status_recebimento == 0x31)
                                     {
                                         msg = msg + "Mensagem SBD Recebida com Sucesso do GSS " + "\n";
                                     }
-                                    else if (sdbix2 == 0x32)
+                                    else if (status_recebimento == 0x32)
                                     {
                                         msg = msg + "Ocorreu um Erro " + "\n";
                                     }

@@ -799,14 +799,14 @@ namespace WindowsFormsST0
         /// </summary>
         public void enviar_msg(string teste_msg)
         {
-            var comandos2 = new Commands();
+            var comandos = new Commands();
             if (teste_msg.Length > 4)
             {
                 // The announced length is the ASCII byte count of the text, for example 12 for a
                 // 12-character message, and must match the bytes written next without the
                 // checksum.
-                comandos2.oitavo = Encoding.ASCII.GetBytes("+SBDWB=" + Encoding.ASCII.GetByteCount(teste_msg));
-                var MensagemAT = Format_Message(comandos2.oitavo);
+                comandos.oitavo = Encoding.ASCII.GetBytes("+SBDWB=" + Encoding.ASCII.GetByteCount(teste_msg));
+                var MensagemAT = Format_Message(comandos.oitavo);
                 manualReset[1].Reset();
                 serialPort.Write(MensagemAT, 0, MensagemAT.Length);
                 for (int i = 0; i < 80; i++)
@@ -827,17 +827,17 @@ namespace WindowsFormsST0
                 Console.WriteLine("tamanhom da stringolas{0}", MensagemAT2.Length);
                 // The 900-byte buffer leaves room for the 800-character limit of the text box plus
                 // the checksum; it is then cut to text length + 2.
-                comandos2.nono = new byte[900];
-                Array.Copy(MensagemAT2, comandos2.nono, MensagemAT2.Length);
+                comandos.nono = new byte[900];
+                Array.Copy(MensagemAT2, comandos.nono, MensagemAT2.Length);
                 // The checksum is the sum of the byte values, stored high byte first in the two
                 // bytes after the text; for "hello" the sum is 532 = 0x0214, stored as 0x02 0x14.
                 int checksum = MensagemAT2.Sum(b => (int)b);
-                comandos2.nono[MensagemAT2.Length] = (byte)(checksum >> 8);
-                comandos2.nono[MensagemAT2.Length + 1] = (byte)checksum;
-                Array.Resize(ref comandos2.nono, MensagemAT2.Length + 2);
+                comandos.nono[MensagemAT2.Length] = (byte)(checksum >> 8);
+                comandos.nono[MensagemAT2.Length + 1] = (byte)checksum;
+                Array.Resize(ref comandos.nono, MensagemAT2.Length + 2);
                 // The binary body is written as it is, without the "AT" prefix or carriage return
                 // added by Format_Message.
-                MensagemAT = comandos2.nono;
+                MensagemAT = comandos.nono;
                 manualReset[1].Reset();
                 serialPort.Write(MensagemAT, 0, MensagemAT.Length);
                 for (int i = 0; i < 80; i++)
@@ -854,7 +854,7 @@ namespace WindowsFormsST0
                 msg = "";
                 Thread.Sleep(50);
 
-                MensagemAT = Format_Message(comandos2.decimo);
+                MensagemAT = Format_Message(comandos.decimo);
                 manualReset[1].Reset();
                 serialPort.Write(MensagemAT, 0, MensagemAT.Length);
                 // The transfer step gets up to about 30 s for the modem's reply.
@@ -907,9 +907,9 @@ namespace WindowsFormsST0
         /// </summary>
         public void enviar_msg_teste()
         {
-            var comandos2 = new Commands();
+            var comandos = new Commands();
             this.flag_reqIMEI = true;
-            byte[] MensagemAT = Format_Message(comandos2.requisitar_IMEI);
+            byte[] MensagemAT = Format_Message(comandos.requisitar_IMEI);
             manualReset[1].Reset();
             serialPort.Write(MensagemAT, 0, MensagemAT.Length);
             for (int i = 0; i < 100; i++)
@@ -926,10 +926,10 @@ namespace WindowsFormsST0
             Thread.Sleep(50);
 
 
-            MensagemAT = Format_Message(comandos2.oitavo);
+            MensagemAT = Format_Message(comandos.oitavo);
             // MensagemAT was already built from the array on the line before, so this change does
             // not affect what is written here.
-            comandos2.oitavo[7] = 5;
+            comandos.oitavo[7] = 5;
             manualReset[1].Reset();
             serialPort.Write(MensagemAT, 0, MensagemAT.Length);
             for (int i = 0; i < 30; i++)
@@ -947,14 +947,14 @@ namespace WindowsFormsST0
             Thread.Sleep(50);
 
             var MensagemAT2 = Encoding.ASCII.GetBytes("teste");
-            comandos2.nono = new byte[20];
-            Array.Copy(MensagemAT2, comandos2.nono, MensagemAT2.Length);
+            comandos.nono = new byte[20];
+            Array.Copy(MensagemAT2, comandos.nono, MensagemAT2.Length);
             // These two bytes are the precomputed checksum of "teste", high byte first: the byte
             // values sum to 549 = 0x0225.
-            comandos2.nono[MensagemAT2.Length] = 0x02;
-            comandos2.nono[MensagemAT2.Length + 1] = 0x25;
-            Array.Resize(ref comandos2.nono, MensagemAT2.Length + 2);
-            MensagemAT = comandos2.nono;
+            comandos.nono[MensagemAT2.Length] = 0x02;
+            comandos.nono[MensagemAT2.Length + 1] = 0x25;
+            Array.Resize(ref comandos.nono, MensagemAT2.Length + 2);
+            MensagemAT = comandos.nono;
             manualReset[1].Reset();
             serialPort.Write(MensagemAT, 0, MensagemAT.Length);
             for (int i = 0; i < 30; i++)
@@ -971,7 +971,7 @@ namespace WindowsFormsST0
             msg = "";
             Thread.Sleep(50);
 
-            MensagemAT = Format_Message(comandos2.decimo);
+            MensagemAT = Format_Message(comandos.decimo);
             manualReset[1].Reset();
             serialPort.Write(MensagemAT, 0, MensagemAT.Length);
             for (int i = 0; i < 300; i++)
@@ -1100,11 +1100,11 @@ namespace WindowsFormsST0
                                 _thread.Start(this.serialPort);
                             }
 
-                            var comandos2 = new Commands();
+                            var comandos = new Commands();
                             // Connecting is confirmed by an IMEI request; parser sets
                             // start_comunication when any reply comes back.
                             this.flag_reqIMEIopencom = true;
-                            byte[] MensagemAT = Format_Message(comandos2.requisitar_IMEI);
+                            byte[] MensagemAT = Format_Message(comandos.requisitar_IMEI);
                             manualReset[1].Reset();
                             serialPort.Write(MensagemAT, 0, MensagemAT.Length);
                             // The connect check waits only up to 10 x 100 ms, about 1 s, before
@@ -1192,8 +1192,8 @@ namespace WindowsFormsST0
 
         private void buttonSinal_Click(object sender, EventArgs e)
         {
-            var comandos2 = new Commands();
-            var MensagemAT = Format_Message(comandos2.nivel_de_sinal);
+            var comandos = new Commands();
+            var MensagemAT = Format_Message(comandos.nivel_de_sinal);
             manualReset[1].Reset();
             serialPort.Write(MensagemAT, 0, MensagemAT.Length);
             for (int i = 0; i < 100; i++)
@@ -1230,9 +1230,9 @@ namespace WindowsFormsST0
         /// </summary>
         public void salvar_log()
         {
-            var comandos2 = new Commands();
+            var comandos = new Commands();
             this.flag_reqIMEI = true;
-            byte[] MensagemAT = Format_Message(comandos2.requisitar_IMEI);
+            byte[] MensagemAT = Format_Message(comandos.requisitar_IMEI);
             manualReset[1].Reset(); 
             serialPort.Write(MensagemAT, 0, MensagemAT.Length);
             for (int i = 0; i < 100; i++)
